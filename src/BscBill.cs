@@ -769,7 +769,7 @@ namespace Renlera.DEC.UI
 
 
             string strKey;
-            if (CommonFunc.AddSign(strStringTobeSigned, out strSignResult,out strKey)) 
+            if (CommonFunc.AddSign(strStringTobeSigned, ref strSignResult, out strKey)) 
                 return true;
             else
             {

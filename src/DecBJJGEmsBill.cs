@@ -10,7 +10,7 @@ namespace Renlera.DEC.UI{
 	/// <summary>
 	/// DecBJJGEmsBill 的摘要说明。北京保税仓特有的代码
 	/// </summary>
-	public class DecBJJGEmsBill : Renlera.Common.BscBill {
+	public class DecBJJGEmsBill : BscBill {
 		//对应的服务器特定的表名
 		private const string statusTableName = "DEC_BJBILL_STATUS"; 
 		private const string headTableName	 = "DEC_BJBILL_HEAD";
