@@ -183,9 +183,8 @@ nCount = dtRelatedInfo.Rows.Count;
 			//检查列表录入不可为空项
 			string[] noNullListName;
 
-			// Only account books starting with "K0100" may leave EM_G_NO empty. Substring throws
-			// if EMS_NO is shorter than 5 characters, and nothing catches it here.
-			if(headRow["EMS_NO"].ToString().Substring(0,5) !="K0100"){
+			// Only account books starting with "K0100" may leave EM_G_NO empty.
+			if(!headRow["EMS_NO"].ToString().StartsWith("K0100", StringComparison.Ordinal)){
 				noNullListName = new string[]{"COP_G_NO", "CODE_T", "G_NAME", "G_ENG_NAME", "UNIT", "UNIT_1", 
 							  "QTY", "COUNTRY_CODE", "DEC_TOTAL",
 							  "DEC_PRICE", "CURR", "DUTY_MODE", "USE_TYPE","NOTE_1","EM_G_NO"};
