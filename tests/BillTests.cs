@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -197,6 +198,161 @@ namespace Renlera.DEC.UI.Tests
 				Assert.Equal("A", TestSupport.Scalar("SELECT OPER_TYPE FROM DEC_" + family + "_SIGN WHERE LIST_NO = @p0", bill.ListNo));
 				Assert.NotNull(TestSupport.Scalar("SELECT SIGN FROM DEC_" + family + "_SIGN WHERE LIST_NO = @p0", bill.ListNo));
 				Assert.Equal("1", TestSupport.Scalar("SELECT STATUS FROM DEC_" + family + "_STATUS WHERE LIST_NO = @p0", bill.ListNo));
+			}
+		}
+
+		[Theory]
+		[InlineData("A", "I")]
+		[InlineData("C", "E")]
+		[InlineData("E", "E")]
+		public void DeleteGivesStockBack(string kind, string ieFlag)
+		{
+			using (BillData data = new BillData())
+			{
+				BscBill bill = SavedBill(data, kind, ieFlag, "S", "0");
+				Assert.Equal(50m, data.NoteNum(Family(kind, ieFlag), 1));
+				Assert.True(bill.DeleteCurrentBill());
+				Assert.Equal(0m, data.NoteNum(Family(kind, ieFlag), 1));
+				foreach (string member in new string[] { "STATUS", "HEAD", "LIST" })
+					Assert.Equal(0L, Convert.ToInt64(TestSupport.Scalar("SELECT COUNT(*) FROM DEC_" + (kind == "A" ? "BJORIBILL" : "BJBILL") + "_" + member + " WHERE LIST_NO = @p0", bill.ListNo)));
+			}
+		}
+
+		[Theory]
+		[InlineData("A", "I", "该项商品可入库数量为零（其他未审核通过的清单占用）")]
+		[InlineData("C", "E", "该项商品可出库数量为零(其他未审核通过的清单占用)")]
+		[InlineData("E", "E", "该项商品可出库数量为零（其他未审核通过的清单占用）")]
+		public void RelatedStock(string kind, string ieFlag, string noneLeft)
+		{
+			using (BillData data = new BillData())
+			{
+				BscBill bill = SavedBill(data, kind, ieFlag, "S", "0");
+				// Another bill draws 10 more of the item.
+				TestSupport.Exec("UPDATE CUR_DEC_" + Family(kind, ieFlag) + "_LIST SET NOTE_NUM = NOTE_NUM + 10 WHERE LIST_G_NO = 1 AND LIST_NO IN (@p0, @p1)", data.Related, data.RelatedOri);
+				string errMsg;
+				DataTable related = bill.CallEmsByCOP_G_NO_Handler(data.Ems, "G001", BillData.Trade, "202", out errMsg);
+				Assert.Equal("", errMsg);
+				Assert.Single(related.Rows);
+				Assert.Equal("1", related.Rows[0]["LIST_G_NO"].ToString());
+				Assert.Equal(40.0, Convert.ToDouble(related.Rows[0]["STOCK_AMOUNT"]));
+
+				bill.ListTable.Rows[1]["QTY"] = 60;
+				related = bill.CallEmsByCOP_G_NO_Handler(data.Ems, "G001", BillData.Trade, "202", out errMsg);
+				Assert.Empty(related.Rows);
+				Assert.Equal(noneLeft, errMsg);
+			}
+		}
+
+		[Theory]
+		[InlineData("A", "I")]
+		[InlineData("C", "E")]
+		[InlineData("E", "E")]
+		public void StatusGuards(string kind, string ieFlag)
+		{
+			using (BillData data = new BillData())
+			{
+				BscBill bill = data.NewBill(kind, ieFlag);
+				Assert.True(bill.CheckBillSavedStatus());
+				data.Fill(bill, kind);
+				string errMsg;
+				Assert.True(bill.Save("S", "0", out errMsg), errMsg);
+				Assert.True(bill.CheckBillSavedStatus());
+				Assert.True(CheckMod(bill));
+				Assert.True(bill.Save("U", "1", out errMsg), errMsg);
+
+				bool saved = true, mod = true;
+				var texts = TestSupport.AnswerMessageBoxes(() => { saved = bill.CheckBillSavedStatus(); mod = CheckMod(bill); });
+				Assert.False(saved);
+				Assert.False(mod);
+				Assert.Equal(new[] { "当前清单所处状态为[已申报]，不许操作！", "当前清单所处状态为[已申报]，不许操作！" }, texts);
+			}
+		}
+
+		static bool CheckMod(BscBill bill)
+		{
+			if (bill is DecBJOriEmsBill)
+				return ((DecBJOriEmsBill)bill).CheckModOriBillSavedStatus();
+			if (bill is DecBJEmsBill)
+				return ((DecBJEmsBill)bill).CheckModBillSavedStatus();
+			return ((DecBJJGEmsBill)bill).CheckModBillSavedStatus();
+		}
+
+		[Fact]
+		public void FilingLookups()
+		{
+			using (BillData data = new BillData())
+			{
+				Assert.Equal(data.CopEms, BscBill.FetchEmsHeadData(data.Ems)["COP_EMS_NO"]);
+				Assert.Null(BscBill.FetchEmsHeadData("J" + data.Tag + "9"));
+
+				BscBill bill = SavedBill(data, "C", "E", "S", "0");
+				string errMsg;
+				Assert.Equal("PART", bill.GetEmsGoodsRef("G002", BillData.Trade, out errMsg)["G_ENG_NAME"]);
+				Assert.Null(errMsg);
+				Assert.Null(bill.GetEmsGoodsRef("G009", BillData.Trade, out errMsg));
+				Assert.Equal("该商品未在账册备案", errMsg);
+
+				string listNo, ieFlag, listType;
+				Assert.True(bill.IsEmsListNoExist(bill.ListNo, out listNo, out ieFlag, out listType));
+				Assert.Equal(new[] { bill.ListNo, "E", "C" }, new[] { listNo, ieFlag, listType });
+				Assert.False(bill.IsEmsListNoExist("none", out listNo, out ieFlag, out listType));
+
+				Assert.Equal(2, ((DecBJEmsBill)bill).GetRelatedRefData().Rows.Count);
+				BscBill processing = data.NewBill("E", "E");
+				data.Fill(processing, "E");
+				Assert.Equal(2, ((DecBJJGEmsBill)processing).GetRelatedRefData().Rows.Count);
+			}
+		}
+
+		[Theory]
+		[InlineData("A", "I")]
+		[InlineData("C", "E")]
+		public void SqlBuilders(string kind, string ieFlag)
+		{
+			using (BillData data = new BillData())
+			{
+				BscBill bill = SavedBill(data, kind, ieFlag, "S", "0");
+				ArrayList sql = new ArrayList();
+				bill.AddSubtractQtySQL(bill.ListTableName, "cur_dec_bjbill_list", bill.ListNo, ref sql);
+				DecBJClientProxy.ExecuteSqlForWriteBscBill(new ArrayList(), sql, new Hashtable(), "");
+				Assert.Equal(0m, data.NoteNum(Family(kind, ieFlag), 1));
+				sql.Clear();
+				bill.AddPlusQtySql("cur_dec_bjbill_list", bill.ListTable.Rows[0], ref sql);
+				DecBJClientProxy.ExecuteSqlForWriteBscBill(new ArrayList(), sql, new Hashtable(), "");
+				Assert.Equal(30m, data.NoteNum(Family(kind, ieFlag), 1));
+
+				// The head and an item again under another number, once by each builder.
+				string copy = "T" + data.Tag;
+				bill.HeadRow["LIST_NO"] = copy;
+				bill.HeadRow["NOTE"] = "O'Neil";
+				bill.ListTable.DefaultView[0].Row["LIST_NO"] = copy;
+				bill.FormInsertSQL(bill.DataSource, bill.HeadTableName, "HEAD", 0);
+				sql.Clear();
+				sql.Add(bill.FormInsertCommand(bill.DataSource, bill.ListTableName, "LIST", 0));
+				DecBJClientProxy.ExecuteSqlForWriteBscBill(new ArrayList(), sql, new Hashtable(), "");
+				Assert.Equal("O'Neil", TestSupport.Scalar("SELECT NOTE FROM " + bill.HeadTableName + " WHERE LIST_NO = @p0", copy));
+				Assert.Equal(bill.HeadRow["INPUT_DATE"].ToString(), TestSupport.Scalar("SELECT INPUT_DATE FROM " + bill.HeadTableName + " WHERE LIST_NO = @p0", copy).ToString());
+				Assert.Null(TestSupport.Scalar("SELECT LIST_DECLARE_DATE FROM " + bill.HeadTableName + " WHERE LIST_NO = @p0", copy) as DateTime?);
+				Assert.Equal(30m, TestSupport.Scalar("SELECT QTY FROM " + bill.ListTableName + " WHERE LIST_NO = @p0", copy));
+			}
+		}
+
+		[Fact]
+		public void InfoCache()
+		{
+			using (BillData data = new BillData())
+			{
+				string customs = "C" + data.Tag;
+				TestSupport.Exec("INSERT INTO PARA_CUSTOMS VALUES (@p0, '0100', '0101')", customs);
+				Assert.Equal(data.CopEms, DecBJInfoCache.GetCOP_EMS_NO(data.Ems));
+				Assert.Equal(new[] { "0100", "0101" }, (string[])DecBJInfoCache.GetCUSTOMS_INFO(customs));
+
+				TestSupport.Exec("UPDATE CUR_EMS3_HEAD SET COP_EMS_NO = 'changed' WHERE EMS_NO = @p0", data.Ems);
+				TestSupport.Exec("DELETE FROM PARA_CUSTOMS WHERE CUSTOMS_CODE = @p0", customs);
+				Assert.Equal(data.CopEms, DecBJInfoCache.GetCOP_EMS_NO(data.Ems));
+				Assert.Equal(new[] { "0100", "0101" }, (string[])DecBJInfoCache.GetCUSTOMS_INFO(customs));
+				Exception e = Assert.Throws<Exception>(() => DecBJInfoCache.GetCUSTOMS_INFO(customs + "9"));
+				Assert.StartsWith("获取海关信息失败", e.Message);
 			}
 		}
 	}
