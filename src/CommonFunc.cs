@@ -139,8 +139,8 @@ namespace Renlera.DEC.UI
             RegistryKey key, key2;
             string strtemp = string.Empty;
 
-            // An empty machine name opens the local machine's HKEY_LOCAL_MACHINE.
-            key = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
+            // Registry.LocalMachine is the local machine's HKEY_LOCAL_MACHINE.
+            key = Registry.LocalMachine;
             key2 = key.OpenSubKey(@"Software\Renlera\报关行版\DEC");
 
             try
@@ -166,7 +166,7 @@ namespace Renlera.DEC.UI
             RegistryKey key, key2;
             string strtemp = string.Empty;
 
-            key = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
+            key = Registry.LocalMachine;
             key2 = key.OpenSubKey(keyPath);
 
             try
@@ -188,7 +188,7 @@ namespace Renlera.DEC.UI
         /// <returns></returns>
         public static bool SetDecKeyDefaultValue(string KeyName, string KeyValue)
         {
-            RegistryKey key = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
+            RegistryKey key = Registry.LocalMachine;
             RegistryKey key1 = key.OpenSubKey(@"Software\Renlera\报关行版\DEC", true);
             try
             {
@@ -214,7 +214,7 @@ namespace Renlera.DEC.UI
         /// <returns></returns>
         public static bool SetKeyDefaultValue(string KeyName, string keyPath, string KeyValue)
         {
-            RegistryKey key = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
+            RegistryKey key = Registry.LocalMachine;
             RegistryKey key1 = key.OpenSubKey(keyPath, true);
             try
             {
@@ -247,13 +247,13 @@ namespace Renlera.DEC.UI
         public static decimal MaxDecimal(int intLength,int decLength)
         {
             string intMax="1";
-            string decMax="0.";
+            string decMax=decLength>0?"0.":"";
             decimal result;
             
             for(int i=0;i<intLength;i++)
                 intMax+="0";
             // decLength digits after the point, ending in 1: decLength 2 gives "0.01". With
-            // decLength 0 the loop does not run and decMax is "0.1".
+            // decLength 0 decMax is "1", so intLength 3 gives 999.
             for (int i=0;i<decLength-1;i++)
                 decMax+="0";
             decMax+="1";
@@ -522,7 +522,7 @@ namespace Renlera.DEC.UI
                 int px = strReturn.IndexOf('.');
                 // 去掉后面的0, 以及精简小数点
                 for(int j = strReturn.LastIndexOf('0') ; 
-                    px < j && strReturn[strReturn.Length - 1] == '0';
+                    px >= 0 && px < j && strReturn[strReturn.Length - 1] == '0';
                     strReturn = strReturn.Substring(0 , strReturn.Length - 1) ,
                     px = strReturn.IndexOf('.') ,
                     j = strReturn.LastIndexOf('0'))
