@@ -72,6 +72,7 @@ namespace Renlera.DEC.UI
             this.contextMenuListView = new System.Windows.Forms.ContextMenu();
             this.menuItemInsert = new System.Windows.Forms.MenuItem();
             this.menuItemDelete = new System.Windows.Forms.MenuItem();
+            this.listView = new Renlera.Common.SmartControl.scListView();
             this.contextMenuListView.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuItemInsert,
             this.menuItemDelete});
@@ -81,6 +82,11 @@ namespace Renlera.DEC.UI
             this.menuItemDelete.Index = 1;
             this.menuItemDelete.Text = "删除";
             this.menuItemDelete.Click += new System.EventHandler(this.menuItemDelete_Click);
+            this.listView.ContextMenu = this.contextMenuListView;
+            this.listView.SelectedIndexChanged += new System.EventHandler(this.listView_SelectedIndexChanged);
+            this.listView.MouseUp += new System.Windows.Forms.MouseEventHandler(this.listView_MouseUp);
+            this.listView.Enter += new System.EventHandler(this.listView_Enter);
+            this.Controls.Add(this.listView);
             this.Name = "DecBJORIEmsControlBase";
             this.Size = new System.Drawing.Size(150, 112);
 
@@ -105,9 +111,10 @@ namespace Renlera.DEC.UI
                     if (c.GetType() == typeof(scTextBox) || c.GetType().IsSubclassOf(typeof(scTextBox)))
                         toolTip.SetToolTip(c, c.Text);
                 }
-				// Clears the boxes before the list is rebuilt, so no stale row values remain.
-				initRow(false);
 				DataTransfer();
+				// Clears the boxes after the list is rebuilt, so no stale row values remain and no
+				// row selected in the old list takes the cleared values.
+				initRow(false);
 				// Row count at load, kept so later code can tell original rows from added ones.
 				this.initCount=dataTable.Rows.Count;
 			}
@@ -394,7 +401,7 @@ namespace Renlera.DEC.UI
 			
 			// temp+1 selects the row after the one just saved, so entry moves on; after the last
 			// row the boxes are cleared instead.
-			if (temp < dataTable.DefaultView.Count)
+			if (temp + 1 < dataTable.DefaultView.Count)
 				listView.Items[temp+1].Selected=true;
 			else
 				initRow(true);
