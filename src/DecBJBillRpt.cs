@@ -86,7 +86,7 @@ namespace Renlera.DEC.UI
 					DataRow item = items.Rows[nextItem++];
 					string[] cells = new string[itemFields.Length];
 					for (int i = 0; i < itemFields.Length; i++)
-						cells[i] = item[itemFields[i]] is decimal ? ((decimal)item[itemFields[i]]).ToString("0.#####") : item[itemFields[i]].ToString();
+						cells[i] = item[itemFields[i]].ToString();
 					cells[itemFields.Length - 1] = CodeListSet.CLS.Code2Value(CodeLists.CURR, cells[itemFields.Length - 1]);
 					DrawLine(e.Graphics, font, bounds, y, lineHeight, cells);
 					y += lineHeight;

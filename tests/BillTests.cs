@@ -333,7 +333,7 @@ namespace Renlera.DEC.UI.Tests
 				Assert.Equal("O'Neil", TestSupport.Scalar("SELECT NOTE FROM " + bill.HeadTableName + " WHERE LIST_NO = @p0", copy));
 				Assert.Equal(bill.HeadRow["INPUT_DATE"].ToString(), TestSupport.Scalar("SELECT INPUT_DATE FROM " + bill.HeadTableName + " WHERE LIST_NO = @p0", copy).ToString());
 				Assert.Null(TestSupport.Scalar("SELECT LIST_DECLARE_DATE FROM " + bill.HeadTableName + " WHERE LIST_NO = @p0", copy) as DateTime?);
-				Assert.Equal(30m, TestSupport.Scalar("SELECT QTY FROM " + bill.ListTableName + " WHERE LIST_NO = @p0", copy));
+				Assert.Equal(30.0, TestSupport.Scalar("SELECT QTY FROM " + bill.ListTableName + " WHERE LIST_NO = @p0", copy));
 			}
 		}
 
