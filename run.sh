@@ -23,7 +23,8 @@ mysql -e "CREATE DATABASE IF NOT EXISTS decbj CHARACTER SET utf8mb4;
   CREATE USER IF NOT EXISTS 'decbj'@'localhost' IDENTIFIED BY 'decbj';
   CREATE USER IF NOT EXISTS 'decbj'@'127.0.0.1' IDENTIFIED BY 'decbj';
   GRANT ALL ON decbj.* TO 'decbj'@'localhost'; GRANT ALL ON decbj.* TO 'decbj'@'127.0.0.1';"
-mysql decbj < src/schema.sql
+# The schema only where its tables are not there yet: saved bills stay between starts.
+[ -n "$(mysql -N decbj -e "SHOW TABLES LIKE 'DEC_BJBILL_STATUS'")" ] || mysql decbj < src/schema.sql
 
 # Xvfb for Windows Forms.
 export DISPLAY=:99
@@ -42,7 +43,8 @@ case "${1:-test}" in
   test)
     dotnet test ;;
   example)
-    mysql decbj < example/sample-data.sql
+    # The sample data only where it is not there yet: the stock that saved bills draw stays.
+    [ -n "$(mysql -N decbj -e "SELECT 1 FROM CUR_EMS3_HEAD WHERE EMS_NO = 'J0109A000001'")" ] || mysql decbj < example/sample-data.sql
     export RENLERA_IKEY_FILE=${RENLERA_IKEY_FILE:-$PWD/example/ikey.key}
     dotnet build example >/dev/null
     mono example/bin/Debug/net48/Renlera.DEC.Example.exe ;;
