@@ -570,7 +570,7 @@ namespace Renlera.DEC.UI
                 ht.Add("COP_EMS_NO", copEmsNo);
                 ht.Add("COP_G_NO", strCopGNo );
                 dtb = DecBJClientProxy.GetRefDataTable("GET_EMS_GOODS",ht);
-                if (dtb.DefaultView.Count == 0)
+                if (dtb == null || dtb.DefaultView.Count == 0)
                     errMsg = "该商品未在账册备案";
             }
 
@@ -595,7 +595,7 @@ namespace Renlera.DEC.UI
         {
             ArrayList mySqlArray = new ArrayList();
 
-            this.AddSubtractQty(ListTableName, "cur_dec_bjbill_list", list_no);
+            this.AddSubtractQtySQL(ListTableName, "cur_dec_bjbill_list", list_no, ref mySqlArray);
 
             Hashtable htSqlParam = new Hashtable();
             htSqlParam.Add("ModSignTableName", ModSignTableName);
@@ -632,7 +632,7 @@ namespace Renlera.DEC.UI
             {
                 if (list_noLatest != null && list_noLatest != string.Empty)
                 {
-                    this.AddSubtractQty(ListTableName, "cur_dec_bjbill_list", list_noLatest);
+                    this.AddSubtractQtySQL(ListTableName, "cur_dec_bjbill_list", list_noLatest, ref mySqlArray);
 
                     htSqlParam.Add("StatusTableName", StatusTableName);
                     htSqlParam.Add("HeadTableName", HeadTableName);
@@ -654,10 +654,9 @@ namespace Renlera.DEC.UI
                 
                 for (int i = 0; i < dataSetMain.Tables["LIST"].DefaultView.Count; i++)
                     mySqlArray2.Add(this.FormInsertCommand(dataSetMain, this.ListTableName, "LIST", i));
-                DecBJClientProxy.ExecuteSqlForWriteBscBill(mySqlArray, mySqlArray2, htSqlParam, list_noLatest);
-
                 for (int i = 0; i < dataSetMain.Tables["LIST"].DefaultView.Count; i++)
-                    this.AddPlusQty("cur_dec_bjbill_list", dataSetMain.Tables["LIST"].DefaultView[i].Row);
+                    this.AddPlusQtySql("cur_dec_bjbill_list", dataSetMain.Tables["LIST"].DefaultView[i].Row, ref mySqlArray2);
+                DecBJClientProxy.ExecuteSqlForWriteBscBill(mySqlArray, mySqlArray2, htSqlParam, list_noLatest);
             }
             catch(Exception eE)
             {

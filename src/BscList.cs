@@ -193,11 +193,13 @@ namespace Renlera.DEC.UI
 					try
 					{
 						dr=subTotal.NewRow();
-						// The row is added before its fields are set, so a parse failure leaves a
-						// partly filled or empty total row.
+						// The row is added before its fields are set; its totals start at 0, so a
+						// QTY or DEC_TOTAL that does not parse is skipped as in the matched case.
 						subTotal.Rows.Add(dr);
 
 						dr["CURR"]=int.Parse(dv[i].Row["CURR"].ToString());
+						dr["QTY"]=0;
+						dr["DEC_TOTAL"]=0;
 						dr["QTY"]=double.Parse(dv[i].Row["QTY"].ToString());
 						dr["DEC_TOTAL"]=double.Parse(dv[i].Row["DEC_TOTAL"].ToString());
 					}
@@ -313,8 +315,13 @@ namespace Renlera.DEC.UI
 			}
 			
 			// List index equals DefaultView index because both are sorted by LIST_G_NO and totals
-			// come last; selecting a total row runs past the view and throws.
+			// come last; a selected total row has no data row and clears the boxes.
 			int j = listView.SelectedItems[0].Index;
+			if (listView.SelectedItems[0].SubItems[0].Text == "1")
+			{
+				initRow(false);
+				return;
+			}
 			Data2UI(dataTable.DefaultView[j].Row);
 
 			SwitchControl();
@@ -357,7 +364,8 @@ namespace Renlera.DEC.UI
 			if(!CheckValid(out errMsg))
 				return errMsg;
 
-			if(listView.SelectedItems.Count <= 0)
+			// With nothing or a total row selected, the entry is appended.
+			if(listView.SelectedItems.Count <= 0 || listView.SelectedItems[0].SubItems[0].Text=="1")
 			{
 				DataRow dr=dataTable.NewRow();					
 				UI2Data(dr);

@@ -152,6 +152,7 @@ namespace Renlera.DEC.UI
             {
                 strtemp = string.Empty;
             }
+            if (key2 != null) key2.Close();
 
             return strtemp;
         }
@@ -177,6 +178,7 @@ namespace Renlera.DEC.UI
             {
                 strtemp = string.Empty;
             }
+            if (key2 != null) key2.Close();
 
             return strtemp;
         }
@@ -203,6 +205,10 @@ namespace Renlera.DEC.UI
                 MessageBox.Show(err.Message);
                 return false;
             }
+            finally
+            {
+                if (key1 != null) key1.Close();
+            }
         }
 
         /// <summary>
@@ -226,6 +232,10 @@ namespace Renlera.DEC.UI
             {
                 MessageBox.Show(err.Message);
                 return false;
+            }
+            finally
+            {
+                if (key1 != null) key1.Close();
             }
         }
 

@@ -176,8 +176,8 @@ namespace Renlera.DEC.UI
 					// Quantities already entered on this list for the same source item (same goods
 					// number, source list and source item) are subtracted. Only the remainder can
 					// still be shipped out.
-					view.RowFilter = "COP_G_NO='" + row["COP_G_NO"].ToString()
-						+ "' AND RELATED_LIST_NO='" + row["LIST_NO"].ToString()
+					view.RowFilter = "COP_G_NO='" + CommonFunc.RepInvdChar(row["COP_G_NO"].ToString())
+						+ "' AND RELATED_LIST_NO='" + CommonFunc.RepInvdChar(row["LIST_NO"].ToString())
 						+ "' AND EXTEND_NUMBER1=" + row["LIST_G_NO"].ToString();
 
 					double stockAmount = 0d;
@@ -237,9 +237,9 @@ namespace Renlera.DEC.UI
 		public override bool DeleteCurrentBill()
 		{
 			ArrayList sqlArray = new ArrayList();
-			// This runs before the server delete call and immediately, outside the empty sqlArray.
-			// For collected lists the override skips it.
-			AddSubtractQty(ListTableName, "cur_dec_bjbill_list", list_no);
+			// Goes into sqlArray, so it runs with the delete or not at all. For collected lists the
+			// override skips it.
+			AddSubtractQtySQL(ListTableName, "cur_dec_bjbill_list", list_no, ref sqlArray);
 
 			Hashtable tableNames = new Hashtable();
 			tableNames.Add("ModSignTableName", ModSignTableName);
@@ -415,7 +415,7 @@ namespace Renlera.DEC.UI
 						// are assumed sorted by LIST_G_NO, and the loop stops at the first row
 						// numbered above m. Example: stock 10, with row 1 at QTY 6 and row 2 at
 						// QTY 5, flags row 2 because 5 exceeds the 4 left.
-						view.RowFilter = "RELATED_LIST_NO='" + relatedListNo + "' AND EXTEND_NUMBER1=" + relatedListGNo;
+						view.RowFilter = "RELATED_LIST_NO='" + CommonFunc.RepInvdChar(relatedListNo) + "' AND EXTEND_NUMBER1" + (relatedListGNo == string.Empty ? " IS NULL" : "=" + relatedListGNo);
 						for( int u = 0; u < view.Count; u++ )
 						{
 							if( m < int.Parse(view[u].Row["LIST_G_NO"].ToString()) )

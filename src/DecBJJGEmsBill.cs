@@ -96,8 +96,8 @@ nCount = dtRelatedInfo.Rows.Count;
 					// STOCK_AMOUNT 100 with lines of 30 and 70 gives 0, and the row is dropped.
 					foreach(DataRow dr in dtRelatedInfo.Rows) {
 						dv = new DataView(listTable);
-						dv.RowFilter = "COP_G_NO='" + dr["COP_G_NO"].ToString() 
-							+ "' AND RELATED_LIST_NO='" + dr["LIST_NO"].ToString() 
+						dv.RowFilter = "COP_G_NO='" + CommonFunc.RepInvdChar(dr["COP_G_NO"].ToString()) 
+							+ "' AND RELATED_LIST_NO='" + CommonFunc.RepInvdChar(dr["LIST_NO"].ToString()) 
 							+ "' AND EXTEND_NUMBER1=" + dr["LIST_G_NO"].ToString();
 						totalQty = 0;
 						// A STOCK_AMOUNT that does not parse stays 0, so that row is deleted. A
@@ -253,7 +253,7 @@ nCount = dtRelatedInfo.Rows.Count;
 
 							//获取所有的此项总数量
 							DataView relatedDataView = new DataView(this.listTable);
-							relatedDataView.RowFilter = "RELATED_LIST_NO='" + relatedListNo + "' AND EXTEND_NUMBER1=" + relatedListGNo ;
+							relatedDataView.RowFilter = "RELATED_LIST_NO='" + CommonFunc.RepInvdChar(relatedListNo) + "' AND EXTEND_NUMBER1" + (relatedListGNo == string.Empty ? " IS NULL" : "=" + relatedListGNo) ;
 
 							// Only lines whose LIST_G_NO is not greater than the loop index i are
 							// subtracted, and the loop stops at the first later line. Example:

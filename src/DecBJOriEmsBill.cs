@@ -203,7 +203,7 @@ namespace Renlera.DEC.UI
 					// The filter picks rows of this form that draw on the same bonded list item.
 					// EXTEND_NUMBER1 is compared unquoted, so LIST_G_NO must be numeric or the
 					// filter throws.
-					dvListTable.RowFilter = "COP_G_NO='"+row["COP_G_NO"].ToString()+"' AND RELATED_LIST_NO='"+row["LIST_NO"].ToString()+"' AND EXTEND_NUMBER1="+row["LIST_G_NO"].ToString();
+					dvListTable.RowFilter = "COP_G_NO='"+CommonFunc.RepInvdChar(row["COP_G_NO"].ToString())+"' AND RELATED_LIST_NO='"+CommonFunc.RepInvdChar(row["LIST_NO"].ToString())+"' AND EXTEND_NUMBER1="+row["LIST_G_NO"].ToString();
 				
 					double stockAmount = 0;
 					try
@@ -404,7 +404,7 @@ namespace Renlera.DEC.UI
 
 						//根据表体序号获得数量信息
 						DataView dvListTable = new DataView(this.listTable);
-						dvListTable.RowFilter = "RELATED_LIST_NO='"+relatedListNo+"' AND EXTEND_NUMBER1="+relatedListGNo;
+						dvListTable.RowFilter = "RELATED_LIST_NO='"+CommonFunc.RepInvdChar(relatedListNo)+"' AND EXTEND_NUMBER1"+(relatedListGNo == string.Empty ? " IS NULL" : "="+relatedListGNo);
 						for(int k=0; k<dvListTable.Count; k++)
 						{
 							//序号小于等于该行则退出循环，因为在做当前行时可能还需重算当前价格,当前行已经使用的量不用去掉

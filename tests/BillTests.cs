@@ -158,6 +158,11 @@ namespace Renlera.DEC.UI.Tests
 				Assert.Equal(listNo, bill.ListNo);
 				Assert.Equal(55m, data.NoteNum(Family(kind, ieFlag), 1));
 
+				// A save that the database refuses (two items numbered 1) leaves NOTE_NUM as it was.
+				bill.ListTable.Rows[1]["LIST_G_NO"] = 1;
+				Assert.False(bill.Save("S", "0", out errMsg));
+				Assert.Equal(55m, data.NoteNum(Family(kind, ieFlag), 1));
+
 				BscBill opened = data.NewBill(kind, ieFlag);
 				opened.ListNo = listNo;
 				Assert.Equal(data.Ems, opened.HeadRow["EMS_NO"]);
@@ -193,6 +198,11 @@ namespace Renlera.DEC.UI.Tests
 
 				bill.HeadRow["EMS_NO"] = data.Ems;
 				bill.ListTable.Rows[1]["QTY"] = 20;
+				// An item with no related item number is checked, not thrown on.
+				bill.ListTable.Rows[0]["EXTEND_NUMBER1"] = DBNull.Value;
+				Assert.False(bill.Save("U", "1", out errMsg));
+				Assert.Contains("第1项商品的申报数量", errMsg);
+				bill.ListTable.Rows[0]["EXTEND_NUMBER1"] = 1;
 				Assert.True(bill.Save("U", "1", out errMsg), errMsg);
 				string family = kind == "A" ? "BJORIBILL" : "BJBILL";
 				Assert.Equal("A", TestSupport.Scalar("SELECT OPER_TYPE FROM DEC_" + family + "_SIGN WHERE LIST_NO = @p0", bill.ListNo));
@@ -210,6 +220,20 @@ namespace Renlera.DEC.UI.Tests
 			using (BillData data = new BillData())
 			{
 				BscBill bill = SavedBill(data, kind, ieFlag, "S", "0");
+				Assert.Equal(50m, data.NoteNum(Family(kind, ieFlag), 1));
+				// A delete that the database refuses leaves NOTE_NUM as it was.
+				string head = "DEC_" + (kind == "A" ? "BJORIBILL" : "BJBILL") + "_HEAD";
+				TestSupport.Exec("CREATE TRIGGER refuse_delete BEFORE DELETE ON " + head + " FOR EACH ROW SIGNAL SQLSTATE '45000'");
+				try
+				{
+					bool deleted = true;
+					Assert.Single(TestSupport.AnswerMessageBoxes(() => deleted = bill.DeleteCurrentBill()));
+					Assert.False(deleted);
+				}
+				finally
+				{
+					TestSupport.Exec("DROP TRIGGER refuse_delete");
+				}
 				Assert.Equal(50m, data.NoteNum(Family(kind, ieFlag), 1));
 				Assert.True(bill.DeleteCurrentBill());
 				Assert.Equal(0m, data.NoteNum(Family(kind, ieFlag), 1));

@@ -100,6 +100,12 @@ namespace Renlera.DEC.UI.Tests
 				Assert.Equal("|3|C|2|20|美元|美国", p.Cells(2));
 				Assert.Equal("1|总计||12|120|美元|", p.Cells(3));
 				Assert.Equal("1|||5|50|人民币|", p.Cells(4));
+
+				// A first row of a currency with no quantity leaves its total to the later rows.
+				DataTable t = Items();
+				t.Rows[1]["QTY"] = DBNull.Value;
+				p.DataSource = t;
+				Assert.Equal("1|总计||2|20|美元|", p.Cells(3));
 			}
 		}
 
@@ -116,6 +122,9 @@ namespace Renlera.DEC.UI.Tests
 				Assert.Equal("|||||", p.Boxes());
 				Assert.Equal("B", t.DefaultView[1]["G_NAME"]);
 				Assert.Equal(5m, t.DefaultView[1]["QTY"]);
+				p.Select(1);
+				p.Select(3);
+				Assert.Equal("|||||", p.Boxes());
 			}
 		}
 
