@@ -862,78 +862,78 @@ namespace Renlera.DEC.UI
 
         protected string SignDecBillList()
         {
-            string strSignTobeHead = string.Empty;
+            string strSignTobeList = string.Empty;
 
             for (int i = 0; i < listTable.DefaultView.Count; i++)
             {
                 DataRow goodsRow = listTable.DefaultView[i].Row;
 
-                strSignTobeHead += "!!";
+                strSignTobeList += "!!";
 
-                strSignTobeHead += goodsRow["EMS_NO"].ToString() + "||";
-                strSignTobeHead += goodsRow["LIST_NO"].ToString() + "||";
-                strSignTobeHead += goodsRow["LIST_G_NO"].ToString() + "||";
-                strSignTobeHead += goodsRow["EM_G_NO"].ToString() + "||";
+                strSignTobeList += goodsRow["EMS_NO"].ToString() + "||";
+                strSignTobeList += goodsRow["LIST_NO"].ToString() + "||";
+                strSignTobeList += goodsRow["LIST_G_NO"].ToString() + "||";
+                strSignTobeList += goodsRow["EM_G_NO"].ToString() + "||";
 
-                strSignTobeHead += goodsRow["EXG_VERSION"].ToString() + "||";
-                strSignTobeHead += goodsRow["COP_G_NO"].ToString() + "||";
-                strSignTobeHead += goodsRow["ENT_G_NO"].ToString() + "||";
+                strSignTobeList += goodsRow["EXG_VERSION"].ToString() + "||";
+                strSignTobeList += goodsRow["COP_G_NO"].ToString() + "||";
+                strSignTobeList += goodsRow["ENT_G_NO"].ToString() + "||";
 
-                strSignTobeHead += goodsRow["CODE_T"].ToString() + "||";
-                strSignTobeHead += goodsRow["CODE_S"].ToString() + "||";
-                strSignTobeHead += goodsRow["CLASS_MARK"].ToString() + "||";
-                strSignTobeHead += goodsRow["G_NAME"].ToString() + "||";
-                strSignTobeHead += goodsRow["G_MODEL"].ToString() + "||";
+                strSignTobeList += goodsRow["CODE_T"].ToString() + "||";
+                strSignTobeList += goodsRow["CODE_S"].ToString() + "||";
+                strSignTobeList += goodsRow["CLASS_MARK"].ToString() + "||";
+                strSignTobeList += goodsRow["G_NAME"].ToString() + "||";
+                strSignTobeList += goodsRow["G_MODEL"].ToString() + "||";
 
-                strSignTobeHead += goodsRow["UNIT"].ToString() + "||";
-                strSignTobeHead += goodsRow["UNIT_1"].ToString() + "||";
-                strSignTobeHead += goodsRow["UNIT_2"].ToString() + "||";
-                strSignTobeHead += goodsRow["COUNTRY_CODE"].ToString() + "||";
-                strSignTobeHead += goodsRow["DEC_PRICE"].ToString() + "||";
-                strSignTobeHead += goodsRow["USD_PRICE"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXCHANGE_RATE"].ToString() + "||";
+                strSignTobeList += goodsRow["UNIT"].ToString() + "||";
+                strSignTobeList += goodsRow["UNIT_1"].ToString() + "||";
+                strSignTobeList += goodsRow["UNIT_2"].ToString() + "||";
+                strSignTobeList += goodsRow["COUNTRY_CODE"].ToString() + "||";
+                strSignTobeList += goodsRow["DEC_PRICE"].ToString() + "||";
+                strSignTobeList += goodsRow["USD_PRICE"].ToString() + "||";
+                strSignTobeList += goodsRow["EXCHANGE_RATE"].ToString() + "||";
 
-                strSignTobeHead += goodsRow["DEC_TOTAL"].ToString() + "||";
-                strSignTobeHead += goodsRow["CURR"].ToString() + "||";
-                strSignTobeHead += goodsRow["FACTOR_1"].ToString() + "||";
-                strSignTobeHead += goodsRow["FACTOR_2"].ToString() + "||";
-                strSignTobeHead += goodsRow["FACTOR_WT"].ToString() + "||";
-                strSignTobeHead += goodsRow["FACTOR_RATE"].ToString() + "||";
-                strSignTobeHead += goodsRow["QTY"].ToString() + "||";
+                strSignTobeList += goodsRow["DEC_TOTAL"].ToString() + "||";
+                strSignTobeList += goodsRow["CURR"].ToString() + "||";
+                strSignTobeList += goodsRow["FACTOR_1"].ToString() + "||";
+                strSignTobeList += goodsRow["FACTOR_2"].ToString() + "||";
+                strSignTobeList += goodsRow["FACTOR_WT"].ToString() + "||";
+                strSignTobeList += goodsRow["FACTOR_RATE"].ToString() + "||";
+                strSignTobeList += goodsRow["QTY"].ToString() + "||";
 
-                strSignTobeHead += goodsRow["GROSS_WT"].ToString() + "||";
-                strSignTobeHead += goodsRow["WET_WT"].ToString() + "||";
-                strSignTobeHead += goodsRow["USE_TYPE"].ToString() + "||";
-                strSignTobeHead += goodsRow["DUTY_MODE"].ToString() + "||";
-                strSignTobeHead += goodsRow["NOTE_1"].ToString() + "||";
-                strSignTobeHead += goodsRow["NOTE_2"].ToString() + "||";
-                strSignTobeHead += goodsRow["NOTE"].ToString() + "||";
-                strSignTobeHead += goodsRow["MODIFY_MARK"].ToString() + "||";
+                strSignTobeList += goodsRow["GROSS_WT"].ToString() + "||";
+                strSignTobeList += goodsRow["WET_WT"].ToString() + "||";
+                strSignTobeList += goodsRow["USE_TYPE"].ToString() + "||";
+                strSignTobeList += goodsRow["DUTY_MODE"].ToString() + "||";
+                strSignTobeList += goodsRow["NOTE_1"].ToString() + "||";
+                strSignTobeList += goodsRow["NOTE_2"].ToString() + "||";
+                strSignTobeList += goodsRow["NOTE"].ToString() + "||";
+                strSignTobeList += goodsRow["MODIFY_MARK"].ToString() + "||";
 
-                strSignTobeHead += goodsRow["G_ENG_NAME"].ToString() + "||";
-                strSignTobeHead += goodsRow["CONTAINER_NO"].ToString() + "||";
-                strSignTobeHead += goodsRow["DUE_RETURN_AMOUNT"].ToString() + "||";
-                strSignTobeHead += goodsRow["STOCK_AMOUNT"].ToString() + "||";
-                strSignTobeHead += goodsRow["GOODS_PLACE"].ToString() + "||";
-                strSignTobeHead += goodsRow["GOOD_DESTINATION"].ToString() + "||";
-                strSignTobeHead += goodsRow["IN_ENTRY_ID"].ToString() + "||";
-                strSignTobeHead += goodsRow["RELATED_LIST_NO"].ToString() + "||";
+                strSignTobeList += goodsRow["G_ENG_NAME"].ToString() + "||";
+                strSignTobeList += goodsRow["CONTAINER_NO"].ToString() + "||";
+                strSignTobeList += goodsRow["DUE_RETURN_AMOUNT"].ToString() + "||";
+                strSignTobeList += goodsRow["STOCK_AMOUNT"].ToString() + "||";
+                strSignTobeList += goodsRow["GOODS_PLACE"].ToString() + "||";
+                strSignTobeList += goodsRow["GOOD_DESTINATION"].ToString() + "||";
+                strSignTobeList += goodsRow["IN_ENTRY_ID"].ToString() + "||";
+                strSignTobeList += goodsRow["RELATED_LIST_NO"].ToString() + "||";
 
-                strSignTobeHead += goodsRow["EXTEND_NUMBER1"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXTEND_FIELD1"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXTEND_FIELD2"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXTEND_FIELD3"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXTEND_FIELD4"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXTEND_FIELD5"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXTEND_FIELD6"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXTEND_FIELD7"].ToString() + "||";
-                strSignTobeHead += goodsRow["EXTEND_FIELD8"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_NUMBER1"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_FIELD1"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_FIELD2"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_FIELD3"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_FIELD4"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_FIELD5"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_FIELD6"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_FIELD7"].ToString() + "||";
+                strSignTobeList += goodsRow["EXTEND_FIELD8"].ToString() + "||";
 
-                strSignTobeHead += goodsRow["CLEAR_QTY"].ToString() + "||";
-                strSignTobeHead += goodsRow["OWE_QTY"].ToString() + "||";
+                strSignTobeList += goodsRow["CLEAR_QTY"].ToString() + "||";
+                strSignTobeList += goodsRow["OWE_QTY"].ToString() + "||";
             }
 
-            return strSignTobeHead;
+            return strSignTobeList;
         }
         #endregion
 

@@ -343,12 +343,11 @@ namespace Renlera.DEC.UI
 		/// Doubles single quotes so the text can sit inside a SQL string literal; "O'Neil" becomes
 		/// "O''Neil". Null stays null.
 		/// </summary>
-		public static string  ReplaceInvalidCharacter(string oringinalstring)
+		public static string  ReplaceInvalidCharacter(string originalString)
 		{
-			if (oringinalstring==null)
+			if (originalString==null)
 				return null;
-			string withrepxee=oringinalstring.Replace("'","''");
-			return withrepxee;
+			return originalString.Replace("'","''");
 		}
 		#endregion
 	}

@@ -157,11 +157,11 @@ namespace Renlera.DEC.UI
 			subTotal.Rows.Clear();
 
 			DataView dv=dataTable.DefaultView;
-			string struudevalue;
+			string currValue;
 			DataRow dr;
 			for(int i=0;i<dv.Count; i++)
 			{
-				struudevalue=dv[i].Row["CURR"].ToString();
+				currValue=dv[i].Row["CURR"].ToString();
 				
 				bool flag=false;
 
@@ -169,7 +169,7 @@ namespace Renlera.DEC.UI
 				{
 					// Rows are matched by the text form of CURR; a code with a leading zero in the
 					// data would not match the stored number and starts a new group.
-					if(struudevalue==subTotal.DefaultView[j].Row["CURR"].ToString())
+					if(currValue==subTotal.DefaultView[j].Row["CURR"].ToString())
 					{
 						dr=subTotal.DefaultView[j].Row;
 						flag=true;
@@ -360,7 +360,7 @@ namespace Renlera.DEC.UI
 		public virtual string InsertRecord()
 		{
 			string errMsg;
-			int temp=0;
+			int savedIndex=0;
 			if(!CheckValid(out errMsg))
 				return errMsg;
 
@@ -370,9 +370,9 @@ namespace Renlera.DEC.UI
 				DataRow dr=dataTable.NewRow();					
 				UI2Data(dr);
 				dataTable.Rows.Add(dr);
-				// Assumes UI2Data filled LIST_G_NO; temp is the new row's 0-based position, so
-				// item 5 gives 4.
-				temp=short.Parse(dr["LIST_G_NO"].ToString())-1;
+				// Assumes UI2Data filled LIST_G_NO; savedIndex is the new row's 0-based position,
+				// so item 5 gives 4.
+				savedIndex=short.Parse(dr["LIST_G_NO"].ToString())-1;
 				
 			}
 			else if(listView.SelectedItems[0].SubItems[0].Text!="1" )
@@ -383,7 +383,7 @@ namespace Renlera.DEC.UI
 					if(index>=0 && index<dataTable.DefaultView.Count )
 					{
 						UI2Data(dataTable.DefaultView[index].Row);		
-						temp=index;
+						savedIndex=index;
 					}
 				}
 				else
@@ -400,17 +400,17 @@ namespace Renlera.DEC.UI
 					UI2Data(dr);
 					dataTable.Rows.Add(dr);
 					InsertFlag=false;
-					temp=short.Parse(dr["LIST_G_NO"].ToString())-1;
+					savedIndex=short.Parse(dr["LIST_G_NO"].ToString())-1;
 				}
 			}
 					
 			KeepPrevValues();			
 			DataTransfer();	
 			
-			// temp+1 selects the row after the one just saved, so entry moves on; after the last
-			// row the boxes are cleared instead.
-			if (temp + 1 < dataTable.DefaultView.Count)
-				listView.Items[temp+1].Selected=true;
+			// savedIndex+1 selects the row after the one just saved, so entry moves on; after the
+			// last row the boxes are cleared instead.
+			if (savedIndex + 1 < dataTable.DefaultView.Count)
+				listView.Items[savedIndex+1].Selected=true;
 			else
 				initRow(true);
 

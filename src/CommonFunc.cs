@@ -121,12 +121,12 @@ namespace Renlera.DEC.UI
         /// <summary>
         /// 对于创建SQL语句时，需要转换的字符进行转换。
         /// </summary>
-        /// <param name="oringinalstring"></param>
+        /// <param name="originalString"></param>
         /// <returns></returns>
-        public static string RepInvdChar(string oringinalstring )
+        public static string RepInvdChar(string originalString )
         {
-            if(oringinalstring == null)return null;
-            return oringinalstring.Replace("'" , "''");
+            if(originalString == null)return null;
+            return originalString.Replace("'" , "''");
         }
 
         /// <summary>

@@ -55,14 +55,14 @@ namespace Renlera.DEC.UI{
 						relatedListNos[i++] = relatedListNo;
 					}
 
-					// The results are read back in row order, so obj1[i] must match the i-th row.
-					// Any exception, including an obj1 shorter than the number of rows, is
-					// swallowed, and EMS_LIST_NO is left partly or fully unset.
-					object[] obj1 = DecBJClientProxy.GetRelatedInfo(relatedListNos, refTableName);
+					// The results are read back in row order, so emsListNos[i] must match the i-th
+					// row. Any exception, including an emsListNos shorter than the number of rows,
+					// is swallowed, and EMS_LIST_NO is left partly or fully unset.
+					object[] emsListNos = DecBJClientProxy.GetRelatedInfo(relatedListNos, refTableName);
 					i=0;
 					foreach(DataRow dr in listTable.Rows){
-						string emslistno = (string)obj1[i++];
-						if(emslistno != null) dr["EMS_LIST_NO"] = emslistno;
+						string emsListNo = (string)emsListNos[i++];
+						if(emsListNo != null) dr["EMS_LIST_NO"] = emsListNo;
 					}
 				}
 			}catch(Exception){}
@@ -176,8 +176,8 @@ nCount = dtRelatedInfo.Rows.Count;
 			if(headRow["TRADE_CO"].ToString().Length != 10) LogicCheckResult += "经营单位代码必须为10位\n";
 			if(headRow["AGENT_CODE"].ToString().Length != 10) LogicCheckResult += "申报单位代码必须为10位\n";
 			
-			string g_Mark = headRow["G_MARK"].ToString();
-			if(g_Mark != "3" && g_Mark != "4" ) LogicCheckResult += "料件/成品标志必须为“3”或“4”\n";
+			string gMark = headRow["G_MARK"].ToString();
+			if(gMark != "3" && gMark != "4" ) LogicCheckResult += "料件/成品标志必须为“3”或“4”\n";
 			
 			
 			//检查列表录入不可为空项
@@ -453,15 +453,15 @@ nCount = dtRelatedInfo.Rows.Count;
 			if(ListNo == string.Empty || ListNo.Trim() == "") return true;
 
 
-			string procName = "CHECK_MODBILL_SAVED_STATUS";
-            string dataType = "DecBJBillStatus";
+			string sqlKey = "CHECK_MODBILL_SAVED_STATUS";
+            string codeListName = "DecBJBillStatus";
             DataTable  tblQueryResult;
 
 			Hashtable htArgument = new Hashtable();
 			htArgument.Add("LIST_NO", this.ListNo);
 			
 			try{
-               tblQueryResult = DecBJClientProxy.GetDataTableBySQL(procName, "", htArgument);
+               tblQueryResult = DecBJClientProxy.GetDataTableBySQL(sqlKey, "", htArgument);
 			}catch(Exception e){
 				MessageBox.Show(e.Message, "提示",MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return false;
@@ -472,7 +472,7 @@ nCount = dtRelatedInfo.Rows.Count;
 			// and the change is blocked.
 			if(tblQueryResult.Rows.Count>0) {
 				MessageBox.Show("当前清单所处状态为[" 
-					+ CodeListSet.CLS.Code2Value(dataType, tblQueryResult.Rows[0][0].ToString())
+					+ CodeListSet.CLS.Code2Value(codeListName, tblQueryResult.Rows[0][0].ToString())
 					+ "]，不许操作！", "提示",MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return false;
 			}

@@ -588,7 +588,7 @@ namespace Renlera.DEC.UI
 				return true;
 
 			string sqlKey = "CHECK_MODORIBILL_SAVED_STATUS";
-			string typeClass = "DecBJORIBillStatus";
+			string codeListName = "DecBJORIBillStatus";
 			DataTable dtResult;
 
 			Hashtable args = new Hashtable();
@@ -607,7 +607,7 @@ namespace Renlera.DEC.UI
 			// text.
 			if(dtResult.Rows.Count > 0)
 			{
-				MessageBox.Show("当前清单所处状态为[" + Renlera.Common.Data.CodeListSet.CLS.Code2Value(typeClass, dtResult.Rows[0][0].ToString())
+				MessageBox.Show("当前清单所处状态为[" + Renlera.Common.Data.CodeListSet.CLS.Code2Value(codeListName, dtResult.Rows[0][0].ToString())
 					+ "]，不许操作！", "提示", MessageBoxButtons.OK , MessageBoxIcon.Information);				
 				return false;
 			}
