@@ -127,8 +127,7 @@ namespace Renlera.DEC.UI
                     if (!queryResult)
                     {
                         list_no = null;
-                        Exception e = new Exception("索引错误，无法查找所需数据");
-                        throw e;
+                        throw new Exception("索引错误，无法查找所需数据");
                     }
                 } 
                 
@@ -312,16 +311,14 @@ namespace Renlera.DEC.UI
         {
             Hashtable htSqlParam = new Hashtable();
             htSqlParam.Add("LIST_NO", list_no);
-			string strList_No;
             try
             {
-                strList_No = DecBJClientProxy.GetValueBySQL("GET_LIST_NO", this.StatusTableName, htSqlParam);
+                return DecBJClientProxy.GetValueBySQL("GET_LIST_NO", this.StatusTableName, htSqlParam);
             }
             catch 
             {
                 return null;
             }
-			return strList_No;
         }
         
         public void ClearDataForCopy()
@@ -392,9 +389,7 @@ namespace Renlera.DEC.UI
 
         public virtual string GetListNoFromSequence()
         {
-            string list_no = string.Empty;
-
-            return list_no;
+            return string.Empty;
         }
 
         private void FormBillHead()
@@ -620,9 +615,7 @@ namespace Renlera.DEC.UI
         protected virtual string WriteBscBill(string operation)
         {
             string errMsg = string.Empty;
-            string list_noLatest = string.Empty;
-
-            list_noLatest = this.GetLatestListNo();
+            string list_noLatest = this.GetLatestListNo();
             
             ArrayList mySqlArray = new ArrayList();
             ArrayList mySqlArray2 = new ArrayList();
@@ -661,9 +654,6 @@ namespace Renlera.DEC.UI
             catch(Exception eE)
             {
                 errMsg = eE.Message;
-            }
-            finally
-            {
             }
             return errMsg;
         }

@@ -499,11 +499,9 @@ namespace Renlera.DEC.UI
 
                         if (dataTable.Columns[sType].DataType == typeof(System.Decimal))
 						{
-							decimal dec=new decimal(0);
 							try
 							{								
-								dec=decimal.Parse(svalue);
-								dataTable.DefaultView[index1].Row[sType]=dec;
+								dataTable.DefaultView[index1].Row[sType]=decimal.Parse(svalue);
 							}
 							catch
 							{

@@ -245,7 +245,7 @@ namespace Renlera.DEC.UI
             ctrl.TabStop = flag;
             // Editable boxes use the window colour, read-only ones the control colour, and
             // read-only boxes leave the tab order.
-            ctrl.BackColor = flag==true?SystemColors.Window:SystemColors.Control; 
+            ctrl.BackColor = flag?SystemColors.Window:SystemColors.Control; 
         }
 
         /// <summary>
@@ -300,10 +300,7 @@ namespace Renlera.DEC.UI
             IKeyAPI.CloseKey();
 
             // Success is signalled only by errMsg staying empty; sign is empty on any failure.
-            if (errMsg == string.Empty)
-                return true;
-            else
-                return false;
+            return errMsg == string.Empty;
         }
 
         /// <summary>
@@ -557,10 +554,8 @@ namespace Renlera.DEC.UI
         /// <returns>厂商名称</returns>
         public static string ConvertEntCode2Name( string strEntCode )
         {
-            string strEntName = string.Empty;
-
             // 根据商户海关代码找相应的商户名称
-            strEntName = CodeListSet.CLS.Code2Value(CodeLists.Merchant, strEntCode);
+            string strEntName = CodeListSet.CLS.Code2Value(CodeLists.Merchant, strEntCode);
 
             // The merchant name is limited to 30 bytes in GB18030, not 30 characters.
             return GetStringByLen(strEntName, 30);
@@ -575,21 +570,17 @@ namespace Renlera.DEC.UI
         /// <returns></returns>
         public static string GetStringByLen( string strInput , int iLen )
         {
-            byte[] byteTmp = null;
-            string strReturn = string.Empty;
             // Code page 54936 is GB18030, where a Chinese character takes two or more bytes, so
             // iLen counts bytes, not characters.
             System.Text.Encoding encTmp = System.Text.Encoding.GetEncoding( 54936 );
 
-            byteTmp = encTmp.GetBytes( strInput );
+            byte[] byteTmp = encTmp.GetBytes( strInput );
 
             // Clamps iLen to the byte count so a short string is returned whole.
             if( byteTmp.Length <= iLen ) iLen = byteTmp.Length;
             // Cutting at a byte count can split a multi-byte character; the decoder then yields a
             // replacement character at the end.
-            strReturn = encTmp.GetString( byteTmp , 0 , iLen );
-
-            return strReturn;
+            return encTmp.GetString( byteTmp , 0 , iLen );
         }
     }
 }

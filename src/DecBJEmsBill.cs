@@ -269,7 +269,7 @@ namespace Renlera.DEC.UI
 				"EMS_NO", "TRADE_CO", "TRADE_NAME", "AGENT_CODE", "AGENT_NAME", "OWNER_CODE", "OWNER_NAME", "I_E_PORT",
 				"MASTER_CUSTOMS", "WAREHOUSE_INOUT_MODE", "BILL_NO", "SUBBILL_NO", "INVOICE_NO", "TRAF_MODE", "TRADE_MODE", "TRANS_MODE" };
 
-			foreach( Control control in ((Control)headControl).Controls )
+			foreach( Control control in headControl.Controls )
 			{
 				if( control.GetType() != typeof(Label) )
 					continue;
@@ -344,7 +344,7 @@ namespace Renlera.DEC.UI
 			}
 			else
 			{
-				Control.ControlCollection listControls = ((Control)listControl).Controls;
+				Control.ControlCollection listControls = listControl.Controls;
 
 				// 按字段顺序排列标签控件，以便按序号取标签文字
 				for( int h = 0; h < listFields.Length; h++ )

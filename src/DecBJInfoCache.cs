@@ -22,16 +22,7 @@ namespace Renlera.DEC.UI
 				Hashtable condition = new Hashtable();
 				condition.Add("EMS_NO",ems_no);
 
-				object cop_ems_no;
-
-				try
-				{
-					cop_ems_no = DecBJClientProxy.GetRefValueBySQL("GET_COP_EMS_NO", condition);
-				}
-				catch( Exception ee)
-				{
-					throw ee;
-				}
+				object cop_ems_no = DecBJClientProxy.GetRefValueBySQL("GET_COP_EMS_NO", condition);
 
 				COP_EMS_NO_CACHE.Add(ems_no,cop_ems_no);
 

@@ -85,9 +85,7 @@ namespace Renlera.DEC.UI{
 					errMsg = err.Message;
 					return dtRelatedInfo;
 				}
-				int nCount = 0;
-nCount = dtRelatedInfo.Rows.Count;
-				if(nCount > 0) {
+				if(dtRelatedInfo.Rows.Count > 0) {
 					DataView dv;
 					double totalQty;
 					// Each candidate row's stock is reduced by the QTY of every line in this list

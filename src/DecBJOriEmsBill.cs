@@ -189,12 +189,8 @@ namespace Renlera.DEC.UI
 				errMsg = eMsg.Message;
 				return rtnRelatedBill;
 			}
-			int rows = 0;
-			int thisRow = 0;	
-			rows = rtnRelatedBill.Rows.Count;
-				
 			//原始清单和保税清单是多对多的关系
-			if (rows > 0)
+			if (rtnRelatedBill.Rows.Count > 0)
 			{
 				foreach(DataRow row in rtnRelatedBill.Rows)
 				{
@@ -516,8 +512,7 @@ namespace Renlera.DEC.UI
 
 			// Only counted errors decide the result, and the counted text is capped at maxErrCount
 			// entries.
-			bool isAllRight = (numErrs == 0) ? true : false;
-			return isAllRight;
+			return numErrs == 0;
 		}
 		
 		#region 打印
