@@ -11,7 +11,7 @@ namespace Renlera.DEC.UI
 {
     public class BscBill
     {
-        #region memner
+        #region Members
         
         protected string list_no = null;
         protected string tempSeqNo = null;
@@ -48,7 +48,7 @@ namespace Renlera.DEC.UI
 
         #endregion
 
-        #region ictor
+        #region Constructors
         public BscBill(string ieFlag, string copCode, string copName, string operatorCode)
         {
             dataSetMain = new System.Data.DataSet();
@@ -69,7 +69,7 @@ namespace Renlera.DEC.UI
         public BscBill(string listNo, string listType){}
         #endregion
 
-        #region proper
+        #region Properties
 
         public string IeFlag
         {

@@ -12,7 +12,7 @@ namespace Renlera.DEC.UI
 	/// </summary>
 	public class DecDataTable
 	{
-		#region Contruction
+		#region Construction
 		/// <summary>
 		/// The constructor is private because the class only offers static factory methods, so it
 		/// is never instantiated.
