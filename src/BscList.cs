@@ -375,7 +375,7 @@ namespace Renlera.DEC.UI
 				savedIndex=short.Parse(dr["LIST_G_NO"].ToString())-1;
 				
 			}
-			else if(listView.SelectedItems[0].SubItems[0].Text!="1" )
+			else
 			{
 				int index=listView.SelectedItems[0].Index;
 				if (!InsertFlag) 

@@ -260,8 +260,7 @@ namespace Renlera.DEC.UI
 			Hashtable args = new Hashtable();
 			args.Add("LIST_NO", listNo);
 			args.Add("LIST_G_NO", listGNo);
-			string table = kind == "ORIBILL" ? "CUR_DEC_BJORIBILL_LIST" : "CUR_DEC_BJBILL_LIST";
-			string used = Scalar("SELECT NOTE_NUM FROM " + table + " WHERE LIST_NO = @LIST_NO AND LIST_G_NO = @LIST_G_NO", args);
+			string used = Scalar("SELECT NOTE_NUM FROM CUR_" + OwnListTable(kind) + " WHERE LIST_NO = @LIST_NO AND LIST_G_NO = @LIST_G_NO", args);
 			return used == null ? 0 : double.Parse(used);
 		}
 
